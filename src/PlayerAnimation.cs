@@ -1,5 +1,4 @@
 using UnityEngine;
-using CnControls;
 using ProBuilder2.Common;
 using DG.Tweening;
 
