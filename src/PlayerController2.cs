@@ -46,7 +46,7 @@ public class PlayerController2 : MonoBehaviour
     void GetInputDir()
     {
         // Gets our input direction, Comparing the camera's rotation to our own
-        MovementDir = new Vector3(PlayerCamera.transform.forward.x * Input.GetAxis("Horizontal"), 0, PlayerCamera.transform.right.z * Input.GetAxis("Vertical"));
+        MovementDir = new Vector3(PlayerCamera.transform.right.x * Input.GetAxis("Horizontal") + PlayerCamera.transform.forward.x * Input.GetAxis("Vertical"), 0, PlayerCamera.transform.right.z * Input.GetAxis("Horizontal") + PlayerCamera.transform.forward.z * Input.GetAxis("Vertical"));
     }
 
     void BodyMove()
