@@ -30,11 +30,7 @@ public class ControllerTests : EngineTest
         var body = Body();
         body.AddComponent<TankController>().TurnSpeed = 90;
         Engine.Step();
-        Input.SetAxis("Horizontal", 1);
-        Engine.Run(1);
-        Near(90, body.transform.eulerAngles.y, 1);
-        Input.SetAxis("Horizontal", 0);
-        body.transform.rotation = Quaternion.identity;
+        TurnsFor1s(body, 90, 1);
         Input.SetAxis("Vertical", 1);
         Assert.True(Run(body, 1) > 1.05f);
         Near(1, body.transform.position.z);
@@ -108,11 +104,7 @@ public class ControllerTests : EngineTest
         tank.land = new AudioClip("Land");
         tank.HopPower = 4;
         var dust = new[] { "Particles_DustStep1", "Particles_DustStep2" }.Select(n => Levels.Make(n).AddComponent<ParticleSystem>()).ToArray();
-        Input.SetAxis("Horizontal", 1);
-        Engine.Run(1);
-        Near(30, body.transform.eulerAngles.y, 1);
-        Input.SetAxis("Horizontal", 0);
-        body.transform.rotation = Quaternion.identity;
+        TurnsFor1s(body, 30, 1);
         Assert.Equal(new[] { "Land" }, Played(audio));
         Input.SetAxis("Vertical", 1);
         Assert.True(Run(body, 2) > 1.5f);

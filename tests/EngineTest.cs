@@ -33,6 +33,16 @@ public abstract class EngineTest
     /// <summary>An angle in -180..180, so that rest rotations read near 0.</summary>
     protected static float Signed(float angle) => angle > 180 ? angle - 360 : angle;
 
+    /// <summary>Holds Horizontal for 1 s and checks the yaw reached, then lets go and faces the body ahead again.</summary>
+    protected static void TurnsFor1s(GameObject body, float degrees, float tolerance)
+    {
+        Input.SetAxis("Horizontal", 1);
+        Engine.Run(1);
+        Near(degrees, body.transform.eulerAngles.y, tolerance);
+        Input.SetAxis("Horizontal", 0);
+        body.transform.rotation = Quaternion.identity;
+    }
+
     protected static void Near(float expected, float actual, float tolerance = 0.05f) =>
         Assert.True(System.Math.Abs(expected - actual) <= tolerance, $"expected {expected}, got {actual}");
 

@@ -89,11 +89,7 @@ public class GameTests : EngineTest
         var light = tank.JetpackLight.GetComponent<Light>();
         Engine.Step();
         Assert.True(tank.isGrounded);
-        Input.SetAxis("Horizontal", 1);
-        Engine.Run(1);
-        Near(30, player.transform.eulerAngles.y, 0.7f);
-        Input.SetAxis("Horizontal", 0);
-        player.transform.rotation = Quaternion.identity;
+        TurnsFor1s(player, 30, 0.7f);
 
         Input.SetAxis("Vertical", 1);
         float highest = 0, cameraHighest = 0;
