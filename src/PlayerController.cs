@@ -98,9 +98,9 @@ public class PlayerController : MonoBehaviour
             if (comCharacterController.isGrounded)
             {
                 Debug.Log("Jump!");
-                // Negative because VelY is subtracted. With JumpPower 10 and a 0.016 frame this is
-                // -0.16, lifting 0.16 per step until gravity turns it positive.
-                VelY = -JumpPower * Time.deltaTime;
+                // Negative because VelY is subtracted. With JumpPower 10 and the 0.02 physics step
+                // this is -0.2, lifting 0.2 per step until gravity turns it positive.
+                VelY = -JumpPower * Time.fixedDeltaTime;
             }
             Jump = false;
         }

@@ -136,15 +136,14 @@ public class RigidBodyTankController : MonoBehaviour {
         MovDir.x = transform.forward.x * SpeedCur * Time.deltaTime;
         MovDir.z = transform.forward.z * SpeedCur * Time.deltaTime;
 
-        rb.AddForce(new Vector3(MovDir.x, rb.velocity.y, MovDir.z));
+        rb.AddForce(new Vector3(MovDir.x, 0, MovDir.z));
     }
 
     void PlayerGrounded()
     {
         RaycastHit hit;
 
-        // Grounded only if the ray down from the feet hits something within 0.1. If it hits
-        // nothing at all, isGrounded keeps its previous value.
+        // Grounded only if the ray down from the feet hits something within 0.1.
         if(Physics.Raycast(feet.transform.position, -Vector3.up, out hit))
         {
             if(hit.distance < 0.1f)
@@ -155,6 +154,10 @@ public class RigidBodyTankController : MonoBehaviour {
             {
                 isGrounded = false;
             }
+        }
+        else
+        {
+            isGrounded = false;
         }
     }
 
@@ -203,6 +206,7 @@ public class RigidBodyTankController : MonoBehaviour {
         if (Input.GetButtonDown("Jump") && CanJumpAgain)
         {
             MovDir.y = JumpPowerMax;
+            rb.velocity = new Vector3(rb.velocity.x, MovDir.y, rb.velocity.z);
             CanJumpAgain = false; //player can no longer jump unless we reset this variable
         }
 

@@ -6,7 +6,7 @@ public class ScreenFade : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The scene opens on a black panel that then fades away.
-		GameObject.FindGameObjectWithTag("BlackoutPanel").SetActive(true);
+		transform.Find("BlackoutPanel").gameObject.SetActive(true);
 		GameObject.FindGameObjectWithTag("BlackoutPanel").GetComponent<Image>().color = Color.black;
 
 		FadeOut();

@@ -67,9 +67,9 @@ public class TankController : MonoBehaviour {
     {
         if (CC.isGrounded)
         {
-            // Pins the controller down while grounded; the jump or hop assignments below override
-            // it on the same frame.
-            MovDir.y = -CC.stepOffset / Time.deltaTime;
+            // Pins the controller down by stepOffset a frame while grounded; the jump or hop
+            // assignments below override it on the same frame.
+            MovDir.y = -CC.stepOffset;
 
             if(Input.GetAxis("Vertical") > 0)
             {

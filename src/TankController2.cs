@@ -59,8 +59,8 @@ public class TankController2 : MonoBehaviour {
 
     void FixedUpdate()
     {
-        // MovDir is built in Update with that frame's deltaTime, and the same value is applied on
-        // every fixed step until the next Update.
+        // MovDir is built in Update as a distance for one fixed step, and the same value is applied
+        // on every fixed step until the next Update.
         CC.Move(MovDir);
     }
 
@@ -112,8 +112,8 @@ public class TankController2 : MonoBehaviour {
             }
         }
 
-        MovDir.x = transform.forward.x * SpeedCur * Time.deltaTime;
-        MovDir.z = transform.forward.z * SpeedCur * Time.deltaTime;
+        MovDir.x = transform.forward.x * SpeedCur * Time.fixedDeltaTime;
+        MovDir.z = transform.forward.z * SpeedCur * Time.fixedDeltaTime;
         
     }
 
@@ -133,7 +133,7 @@ public class TankController2 : MonoBehaviour {
         if (CC.isGrounded)
         {
             //We're Grounded
-            MovDir.y = -CC.stepOffset / Time.deltaTime;
+            MovDir.y = -CC.stepOffset;
 
             //Jump Again Charge
             if (JumpAgainTimer < JumpAgainTime)
@@ -164,6 +164,11 @@ public class TankController2 : MonoBehaviour {
                 MovDir.y = JumpChargePower * 0.02f;
                 JumpAgainTimer = 0;
                 Hopping = false;
+                JumpCharge = false;
+            }
+            else if (Input.GetButtonUp("Jump"))
+            {
+                // Released before the timer fills, the charge is dropped.
                 JumpCharge = false;
             }
 

@@ -139,7 +139,6 @@ public class TankController3 : MonoBehaviour
 	{
 		RaycastHit hit;
 
-		// With no hit at all, isGrounded keeps its last value.
 		if (Physics.Raycast (feet.transform.position, -Vector3.up, out hit)) {
 			if(hit.distance < 0.2f)
 			{
@@ -149,6 +148,8 @@ public class TankController3 : MonoBehaviour
 			{
 				isGrounded = false;
 			}
+		} else {
+			isGrounded = false;
 		}
 
 	}

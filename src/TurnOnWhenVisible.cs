@@ -34,11 +34,11 @@ public class TurnOnWhenVisible : MonoBehaviour {
 	}
     void OnBecameInvisible()
     {
+        visible = false;
         // A lamp leaving view near the player keeps its light on.
         if(playerInRange == false)
         {
         GetComponent<Light>().enabled = false;
-        visible = false;
             Debug.Log("Light Turned Off");
         }
     }

@@ -46,6 +46,9 @@ public class ControllerTests : EngineTest
         Assert.True(Run(body, 1) > 2);
         Engine.Run(2);
         Near(1, body.transform.position.y, 0.001f);
+        body.transform.position = new Vector3(0, 1, 500);
+        Engine.Step();
+        Near(0.7f, body.transform.position.y);
     }
 
     [Fact]
@@ -54,6 +57,10 @@ public class ControllerTests : EngineTest
         var body = Body();
         var tank = body.AddComponent<TankController2>();
         var cc = body.GetComponent<CharacterController>();
+        Engine.Run(0.04f);
+        Input.SetButton("Jump", true);
+        Engine.Step();
+        Input.SetButton("Jump", false);
         Input.SetAxis("Vertical", 1);
         Engine.Run(2);
         float z = body.transform.position.z;
@@ -64,6 +71,10 @@ public class ControllerTests : EngineTest
         z = body.transform.position.z;
         Engine.Run(0.5f);
         Near(z, body.transform.position.z, 0.01f);
+        body.transform.position = new Vector3(0, 1, 500);
+        Engine.Step();
+        Near(0.7f, body.transform.position.y);
+        body.transform.position = new Vector3(0, 1, z);
 
         Input.SetButton("Jump", true);
         Engine.Run(2);
@@ -107,11 +118,20 @@ public class ControllerTests : EngineTest
         TurnsFor1s(body, 30, 1);
         Assert.Equal(new[] { "Land" }, Played(audio));
         Input.SetAxis("Vertical", 1);
-        Assert.True(Run(body, 2) > 1.5f);
+        Assert.InRange(Run(body, 2), 1.5f, 1.8f);
         Assert.True(body.transform.position.z > 0.01f);
         Assert.True(Played(audio).Count(c => c == "Hop") >= 2);
         Assert.True(Played(audio).Count(c => c == "Land") >= 2);
         Assert.All(dust, d => Assert.True(d.isPlaying));
+        Input.SetAxis("Vertical", 0);
+        Engine.Run(2);
+        Input.SetButton("Jump", true);
+        Assert.True(Run(body, 1) > 2);
+        Engine.Run(2);
+        Input.SetAxis("Vertical", 1);
+        body.transform.position = new Vector3(500, 1, 0);
+        Engine.Run(1);
+        Assert.True(body.transform.position.y < 0);
     }
 
     [Fact]

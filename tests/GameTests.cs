@@ -11,6 +11,7 @@ public class GameTests : EngineTest
     {
         MainLevel();
         var fade = Tagged<ScreenFade>("Canvas");
+        Tagged<Image>("BlackoutPanel").gameObject.SetActive(false);
         Engine.Step();
         Assert.True(PanelAlpha > 0.9f);
         Engine.Run(0.5f);
@@ -144,6 +145,11 @@ public class GameTests : EngineTest
         player.transform.position = new Vector3(0, 1.15f, 0);
         player.SetActive(true);
         player.GetComponent<CharacterController>().Move(Vector3.zero);
+        Engine.Step();
+        Assert.False(tank.isGrounded);
+        Engine.Run(2);
+        Assert.True(tank.isGrounded);
+        player.transform.position = new Vector3(500, 1, 0);
         Engine.Step();
         Assert.False(tank.isGrounded);
     }
@@ -449,6 +455,9 @@ public class GameTests : EngineTest
         lamp.SendMessage("OnBecameInvisible");
         Engine.Step();
         Assert.True(light.enabled);
+        player.transform.position = lamp.transform.position + new Vector3(0, 0, 100);
+        Engine.Step();
+        Assert.False(light.enabled);
     }
 
     [Fact]

@@ -121,6 +121,9 @@ namespace UnityEngine
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
         public Vector3 right => rotation * new Vector3(1, 0, 0);
 
+        /// <summary>A direct child by name, active or not.</summary>
+        public Transform Find(string n) => children.Find(c => c.gameObject.name == n);
+
         public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 
         /// <summary>Keeps the world position and rotation, as Unity's SetParent does by default.</summary>
