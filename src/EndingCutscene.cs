@@ -60,8 +60,7 @@ public class EndingCutscene : MonoBehaviour
         // The ShuttleAmbient fade and the later steps are appended after the 6 s wait, so they
         // start once the take-off has had time to play.
         CutsceneSequence.Append(GameObject.Find("ShuttleAmbient").GetComponent<AudioSource>().DOFade(0,0.5f));
-        // This Play runs right away when the sequence is built, not when its step is reached.
-        GameObject.Find("Ambient").GetComponent<AudioSource>().Play();
+        CutsceneSequence.AppendCallback(GameObject.Find("Ambient").GetComponent<AudioSource>().Play);
         // Appended after the ShuttleAmbient fade, so music rises to 0.75 once that 0.5 s fade has
         // finished.
         CutsceneSequence.Append(GameObject.FindGameObjectWithTag("MusicPlayer").GetComponent<AudioSource>().DOFade(0.75f, 1.0f));

@@ -4,12 +4,14 @@ using UnityEngine.UI;
 
 public class TutorialText : MonoBehaviour
 {
+    Sequence FadeText;
+
     // Use this for initialization
     void Start()
     {
 
         // The hint fades in after twenty seconds, over half a second.
-        Sequence FadeText = DOTween.Sequence();
+        FadeText = DOTween.Sequence();
         FadeText.AppendInterval(20);
         FadeText.Append(GameObject.Find("TutorialText").GetComponent<Text>().DOFade(1, 0.5f));
     }
@@ -23,7 +25,9 @@ public class TutorialText : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Any collider entering the trigger fades the hint out, not only the player.
+        // Any collider entering the trigger fades the hint out, not only the player, and cancels a
+        // fade-in still to come.
+        FadeText.Kill();
         GameObject.Find("TutorialText").GetComponent<Text>().DOFade(0, 0.5f);
     }
 }

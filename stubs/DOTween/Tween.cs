@@ -21,6 +21,9 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal bool relative, started;
 
+        /// <summary>Drops the tween where it stands.</summary>
+        public void Kill() => DOTween.Updater().tweens.Remove(this);
+
         internal float Full => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         /// <summary>Takes the start value.</summary>
