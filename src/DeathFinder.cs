@@ -104,7 +104,7 @@ public class DeathFinder : MonoBehaviour
     /// <summary>
     /// Same as PlaySoundCue but plays IntroSoundCue, which opens every encounter.
     /// </summary>
-    void PlaySoundCue2()
+    void PlayIntroSoundCue()
     {
         GameObject.FindGameObjectWithTag("MusicPlayer").GetComponent<AudioSource>().volume = 0.5f;
         GameObject.FindGameObjectWithTag("MusicPlayer").GetComponent<AudioSource>().priority = 128;
@@ -121,7 +121,7 @@ public class DeathFinder : MonoBehaviour
         // Timeline: title fades in over 0.5 s, after 2 s the detail fades in with SoundCue, both
         // stay 6 s, title fades out, and 1 s later the detail fades out; about 10.75 s in total.
         Sequence Sequence3 = DOTween.Sequence();
-        Sequence3.AppendCallback(PlaySoundCue2);
+        Sequence3.AppendCallback(PlayIntroSoundCue);
         Sequence3.Append(DiscoveryText.DOFade(1, 0.5f));
         Sequence3.AppendInterval(2);
         Sequence3.Append(DetailText.DOFade(1, 0.25f));
@@ -140,7 +140,7 @@ public class DeathFinder : MonoBehaviour
         GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>().text = "Found Dead\nCause of Death: Suffocation; Caused by Tear In Suit";
 
         Sequence Sequence2 = DOTween.Sequence();
-        Sequence2.AppendCallback(PlaySoundCue2);
+        Sequence2.AppendCallback(PlayIntroSoundCue);
         Sequence2.Append(DiscoveryText.DOFade(1, 0.5f));
         Sequence2.AppendInterval(2);
         Sequence2.Append(DetailText.DOFade(1, 0.25f));
@@ -159,7 +159,7 @@ public class DeathFinder : MonoBehaviour
         GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>().text = "Found Dead\nCause of Death: Hypothermia; Preceeded by Low Suit Battery";
 
         Sequence Sequence1 = DOTween.Sequence();
-        Sequence1.AppendCallback(PlaySoundCue2);
+        Sequence1.AppendCallback(PlayIntroSoundCue);
         Sequence1.Append(DiscoveryText.DOFade(1, 0.5f));
         Sequence1.AppendInterval(2);
         Sequence1.Append(DetailText.DOFade(1, 0.25f));
@@ -179,7 +179,7 @@ public class DeathFinder : MonoBehaviour
         GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>().text = "Objective: Confirm the whereabouts of the three missing pilots.";
 
         Sequence Sequence0 = DOTween.Sequence();
-        Sequence0.AppendCallback(PlaySoundCue2);
+        Sequence0.AppendCallback(PlayIntroSoundCue);
         Sequence0.Append(DetailText.DOFade(1, 0.25f));
         Sequence0.AppendInterval(12);
         Sequence0.Append(DetailText.DOFade(0, 0.5f));
@@ -193,10 +193,10 @@ public class DeathFinder : MonoBehaviour
         Text DetailText = GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>();
         GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>().text = "Distress beacon origin discovered.";
 
-        Sequence Sequence0 = DOTween.Sequence();
-        Sequence0.AppendCallback(PlaySoundCue2);
-        Sequence0.Append(DetailText.DOFade(1, 0.25f));
-        Sequence0.AppendInterval(6);
-        Sequence0.Append(DetailText.DOFade(0, 0.5f));
+        Sequence Sequence4 = DOTween.Sequence();
+        Sequence4.AppendCallback(PlayIntroSoundCue);
+        Sequence4.Append(DetailText.DOFade(1, 0.25f));
+        Sequence4.AppendInterval(6);
+        Sequence4.Append(DetailText.DOFade(0, 0.5f));
     }
 }
