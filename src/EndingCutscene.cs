@@ -113,16 +113,16 @@ public class EndingCutscene : MonoBehaviour
         GameObject.FindGameObjectWithTag("DiscoveryText").GetComponent<Text>().text = "Operation Completed";
         GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>().text = "All pilots identified. No survivors.";
 
-        Sequence Sequence1 = DOTween.Sequence();
-        Sequence1.Append(DiscoveryText.DOFade(1, 1.0f));
-        Sequence1.AppendInterval(2);
-        Sequence1.Append(DetailText.DOFade(1, 1.0f));
-        Sequence1.AppendInterval(6);
-        Sequence1.Append(DiscoveryText.DOFade(0, 1.0f));
-        Sequence1.AppendInterval(1);
-        Sequence1.Append(DetailText.DOFade(0, 1.0f));
-        Sequence1.AppendInterval(4);
-        Sequence1.AppendCallback(GoToTitle);
+        Sequence EndingTextSequence = DOTween.Sequence();
+        EndingTextSequence.Append(DiscoveryText.DOFade(1, 1.0f));
+        EndingTextSequence.AppendInterval(2);
+        EndingTextSequence.Append(DetailText.DOFade(1, 1.0f));
+        EndingTextSequence.AppendInterval(6);
+        EndingTextSequence.Append(DiscoveryText.DOFade(0, 1.0f));
+        EndingTextSequence.AppendInterval(1);
+        EndingTextSequence.Append(DetailText.DOFade(0, 1.0f));
+        EndingTextSequence.AppendInterval(4);
+        EndingTextSequence.AppendCallback(GoToTitle);
     }
 
     void GoToTitle()

@@ -67,9 +67,9 @@ public class IntroCutscene : MonoBehaviour
     {
         Text DiscoveryText = GameObject.FindGameObjectWithTag("DiscoveryText").GetComponent<Text>();
         Text DetailText = GameObject.FindGameObjectWithTag("DetailText").GetComponent<Text>();
-        Sequence Sequence3 = DOTween.Sequence();
-        Sequence3.PrependInterval(5);
-        Sequence3.Append(DiscoveryText.DOFade(0, 0.5f));
+        Sequence DiscoverySequence = DOTween.Sequence();
+        DiscoverySequence.PrependInterval(5);
+        DiscoverySequence.Append(DiscoveryText.DOFade(0, 0.5f));
     }
 
 }

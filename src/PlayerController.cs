@@ -160,9 +160,9 @@ public class PlayerController : MonoBehaviour
 
         // The target yaw is relative to the head, up to 90 degrees either side at full Horizontal
         // input.
-        float NewRot = Mathf.MoveTowardsAngle(RotY, HeadRotY + TargetY, TurnSpeed * Time.deltaTime);
+        float NewRotY = Mathf.MoveTowardsAngle(RotY, HeadRotY + TargetY, TurnSpeed * Time.deltaTime);
 
-        Vector3 newRot = new Vector3(RotX, NewRot, RotZ);
+        Vector3 newRot = new Vector3(RotX, NewRotY, RotZ);
 
         PlayerBody.transform.localRotation = Quaternion.Euler(newRot);
     }

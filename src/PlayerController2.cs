@@ -70,9 +70,9 @@ public class PlayerController2 : MonoBehaviour
 
         // The body's yaw follows the camera's local yaw at TurnSpeed, 100 degrees per second by
         // default.
-        float NewRot = Mathf.MoveTowardsAngle(RotY, CameraRotY, TurnSpeed * Time.deltaTime);
+        float NewRotY = Mathf.MoveTowardsAngle(RotY, CameraRotY, TurnSpeed * Time.deltaTime);
 
-        Vector3 newRot = new Vector3(RotX, NewRot, RotZ);
+        Vector3 newRot = new Vector3(RotX, NewRotY, RotZ);
 
         PlayerBody.transform.localRotation = Quaternion.Euler(newRot);
     }
