@@ -179,7 +179,7 @@ public class RigidBodyTankController : MonoBehaviour {
 
 
             //Hop Jump Again
-            if ((Input.GetAxis("Vertical")) > 0 && JumpAgainTimer >= JumpAgainTime)
+            if (Input.GetAxis("Vertical") > 0 && JumpAgainTimer >= JumpAgainTime)
             {
                 Debug.Log("HOP!");
                 audio.PlayOneShot(hop);

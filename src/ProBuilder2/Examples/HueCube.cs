@@ -15,20 +15,20 @@ namespace ProBuilder2.Examples
 			pb = pb_ShapeGenerator.CubeGenerator(Vector3.one);
 			
 			// One entry per shared vertex group. Every vertex in a group gets the same color.
-			int triCount = pb.sharedIndices.Length;
+			int sharedVertexCount = pb.sharedIndices.Length;
 			
 			/// Initialize our colors array.
-			Color[] faceColors = new Color[triCount];
+			Color[] sharedVertexColors = new Color[sharedVertexCount];
 
 			/// Create a hue for each shared vertex of the mesh.
-			for(int i = 0; i < triCount; i++)
-				faceColors[i] = HSVtoRGB((float)i/(float)triCount * 360f, 1f, 1f);
+			for(int i = 0; i < sharedVertexCount; i++)
+				sharedVertexColors[i] = HSVtoRGB((float)i/sharedVertexCount * 360f, 1f, 1f);
 			
 			/// Copy the refrence to pb_Object's internal colors array.
 			Color[] cols = pb.colors;
 			for(int i = 0; i < pb.sharedIndices.Length; i++)
 				foreach(int fi in pb.sharedIndices[i].array)
-					cols[fi] = faceColors[i];
+					cols[fi] = sharedVertexColors[i];
 
 			/// Apply the colors.
 			pb.SetColors(cols);
