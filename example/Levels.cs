@@ -120,20 +120,20 @@ public static class Levels
 
         Box("TutorialTrigger", new Vector3(0, 1, 4), new Vector3(20, 4, 1), true).gameObject.AddComponent<TutorialText>();
         var cheats = Make("Cheats").AddComponent<Cheats>();
-        var volumes = new GameObject[5];
+        var positions = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
             var finder = Box("DeathFinder" + i, new Vector3(0, 1, i == 0 ? 10 : 120 * i - 20), new Vector3(20, 4, 2), true).gameObject.AddComponent<DeathFinder>();
             finder.Encounter = i;
             finder.IntroSoundCue = new AudioClip("DiscoveryCue");
             finder.SoundCue = new AudioClip(i == 0 || i == 4 ? "RadioCue" : "PilotCue" + i);
-            volumes[i] = Make("Position" + (i + 1), new Vector3(0, 1, i == 0 ? 8 : 120 * i - 22));
+            positions[i] = Make("Position" + (i + 1), new Vector3(0, 1, i == 0 ? 8 : 120 * i - 22));
         }
-        cheats.Position1 = volumes[0];
-        cheats.Position2 = volumes[1];
-        cheats.Position3 = volumes[2];
-        cheats.Position4 = volumes[3];
-        cheats.Position5 = volumes[4];
+        cheats.Position1 = positions[0];
+        cheats.Position2 = positions[1];
+        cheats.Position3 = positions[2];
+        cheats.Position4 = positions[3];
+        cheats.Position5 = positions[4];
 
         var checkpoint = Box("Checkpoint", new Vector3(0, 1, 30), new Vector3(20, 4, 2), true).gameObject.AddComponent<Checkpoint>();
         checkpoint.MyRespawnPoint = Make("CheckpointRespawn", new Vector3(0, 1, 30));

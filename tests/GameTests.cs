@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of MainLevel, run in the level as the example builds it.</summary>
+/// <summary>What MainLevel does, run in the level as the example builds it.</summary>
 public class GameTests : EngineTest
 {
     [Fact]
